@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Draws the background at the top left and the button 80 scaled units to the right.
+/// </summary>
+public class Demo : MonoBehaviour {
+
+	public Texture2D background;
+	public Texture2D button;
+	// Use this for initialization
+	void Start () {
+    }
+	
+	void OnGUI()
+	{
+		GUI.DrawTexture(new Rect(0,0,Utils.getX(background.width),Utils.getY(background.height)),background);
+		GUI.DrawTexture(new Rect(Utils.getX(80),0,Utils.getX(button.width),Utils.getY(button.height)),button);
+	}
+}
