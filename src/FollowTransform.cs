@@ -15,7 +15,7 @@ public class FollowTransform : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		
+		thisTransform = transform;
 	}
 	
 	public void SetTarget(Transform obj)
@@ -27,8 +27,7 @@ public class FollowTransform : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		// thisTransform is never assigned in the shown code, so this block only runs when it is
-		// set elsewhere.
+		// thisTransform is set in Start.
 		if(thisTransform !=null)
 		{
 			thisTransform.position = targetTransform.position;

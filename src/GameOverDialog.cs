@@ -53,6 +53,7 @@ public class GameOverDialog : MonoBehaviour {
     public void SetHeadshotText(int value)
     {
         // Appending an empty string converts the int, so 12 displays as "12".
+        headshots = value;
         text_headshot_value.text = (value + "");
     }
     public int GetHeadshots()
