@@ -189,7 +189,7 @@ static class Program
 		Host.AddScene("MainMenu", MainMenu);
 		Host.AddScene("Level5", Level5);
 		Host.AddResource("Sound/head hit", new AudioClip { name = "head hit" });
-		Host.AddResource("Sound/NearExplosionA", new AudioClip { name = "NearExplosionA" });
+		Host.AddResource("Sound/NearExplosionA", new AudioClip { name = "NearExplosionA", length = 2 });
 		Host.AddResource("Images/deerwounded", new Texture2D(256, 256));
 		var blood = new GameObject("impactBlood");
 		blood.AddComponent<ParticleSystem>();

@@ -182,14 +182,16 @@ public class Bullet : MonoBehaviour {
 			// The camera is pulled back 40 units along its own axis and then aimed at the target.
 			cam.transform.Translate (0, 0, -40);
 			cam.transform.Rotate (0, 0, 0);
-			cam.transform.LookAt (targetEnemy.transform);
+			if(targetEnemy)
+				cam.transform.LookAt (targetEnemy.transform);
 		}
 		else if(player.isGameEnd==false)
 		{
 			
 			cam.transform.Translate (0, 0, -40);
 			cam.transform.Rotate (0, 0, 0);
-			cam.transform.LookAt (targetEnemy.transform);
+			if(targetEnemy)
+				cam.transform.LookAt (targetEnemy.transform);
 			StartCoroutine(waitForMainPlayer());
 		}
 		

@@ -80,15 +80,16 @@ public class Button : MonoBehaviour {			// Button Class
 				if(hasTexture)
 					render.sprite =texture1;
 				
+				bool wasTouchDown = isTouchDown;
 				if(isTouchDown)
 				{
 					isTouchDown=false;
 					iTween.ScaleTo(gameObject, iTween.Hash("x", px, "y",py, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
 				}
 
-				// The click still requires the release to land inside the rect, and listeners are
-				// checked for null first.
-				if(createRect().Contains(mp))
+				// The click requires the press to have armed it and the release to land inside the
+				// rect, and listeners are checked for null first.
+				if(createRect().Contains(mp) && wasTouchDown)
 				{
 					if(TouchDown_Click_Event!=null)
 						TouchDown_Click_Event();

@@ -25,9 +25,9 @@ public class DeerMovementScript : MonoBehaviour {
             Transform deer = deers[i];
             deer.GetChild(0).animation.Stop();
             Vector3 pos = movePos[i];
-            // Duration is taken from this object to the target at 2 units per second: 20 units
+            // Duration is taken from the deer to the target at 2 units per second: 20 units
             // takes 10 seconds.
-            float dist = Vector3.Distance(transform.position, pos);
+            float dist = Vector3.Distance(deer.position, pos);
             float speed = 2f;
             float duration = dist / speed;
             iTween.MoveTo(deer.gameObject, iTween.Hash("position", pos, "time", duration, "easetype", iTween.EaseType.linear));

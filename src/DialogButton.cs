@@ -53,8 +53,8 @@ public class DialogButton : MonoBehaviour {
 	}
 
 	void Start () {
-		// Cached for the sprite swaps in Update; Normal looks it up again because it may run
-		// before Start.
+		// Cached for the sprite swaps in Update; Normal and Selected look it up again because they
+		// may run before Start.
 		render=(SpriteRenderer)gameObject.GetComponent<SpriteRenderer>().renderer;
 	}
 
@@ -89,6 +89,7 @@ public class DialogButton : MonoBehaviour {
 	}
 	
 	public void Selected(){
+		render=(SpriteRenderer)gameObject.GetComponent<SpriteRenderer>().renderer;
 		if(hasTexture)
 		render.sprite=texture2;
 	}
@@ -145,7 +146,7 @@ public class DialogButton : MonoBehaviour {
 								}
 						
 						} 
-						else if (touch.phase == TouchPhase.Ended && selected) {
+						else if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && selected) {
 							if (isTouchDown) {
 								isTouchDown = false;
 								if (disabled == false) {
@@ -154,9 +155,10 @@ public class DialogButton : MonoBehaviour {
 										render.sprite = texture1;						
 								}
 							}
-							// The tap counts only if the release ray still hits the selected
-							// collider, so dragging off the button before lifting cancels it.
-							if (Physics.Raycast (ray, out rayHit, 100.0f)) {
+							// The tap counts only if the touch ended, not cancelled, with the ray
+							// still on the selected collider, so dragging off the button before
+							// lifting cancels it.
+							if (touch.phase == TouchPhase.Ended && Physics.Raycast (ray, out rayHit, 100.0f)) {
 									if (TouchDown_Click_Event != null && selected == rayHit.collider.transform) {
 										TouchDown_Click_Event (gameObject);
 									}

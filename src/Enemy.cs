@@ -130,6 +130,7 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
                 transform.GetChild(0).localScale = new Vector3(-transform.GetChild(0).transform.localScale.x, transform.GetChild(0).transform.localScale.y, transform.GetChild(0).transform.localScale.z);
                 transform.GetChild(0).animation.Play("run_death");
                 animationName = "run_death";
+                deadEnemyPos = transform.GetChild(0).position;
                 Debug.Log("Animation Name1" + transform.GetChild(0).animation.clip.name);
                 isBulletHit = true;
                 // The wounded texture is applied only when the hit was not a headshot.
@@ -146,8 +147,9 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
             {
 				GameConstants.isSlowMotionBullet = false;
 				isBulletHit = true;
+				deadEnemyPos = transform.GetChild(0).position;
 				// Head or body flags must be set before this call; with none set, only the kill
-				// count changes.
+				// is counted and the model held where it is.
 				if (isHitInHead)
 				{
 					// Stand enemies have no hoMove, so it is not stopped for them.
@@ -230,7 +232,7 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
 		yield return new WaitForSeconds(mydelay);
 		
 		// Firing starts only if the enemy was not hit during the delay.
-		if (isHitInHead == false && isHitInBody == false && killByBlast == false)
+		if (isHit == false && isHitInHead == false && isHitInBody == false && killByBlast == false)
 		{
 			transform.GetComponent<hoMove>().Stop();
 			transform.LookAt(target_fps);
@@ -245,10 +247,9 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
 
     void Update()
     {
-		// GameObject.Find returns the first enemyhealth in the scene, not necessarily this enemy's
-		// own bar.
-		if (GameObject.Find("enemyhealth") != null)	
-        GameObject.Find("enemyhealth").transform.LookAt(target_fps);	
+		// This enemy's own health bar faces the player.
+		if (transform.Find("enemyhealth") != null)	
+        transform.Find("enemyhealth").transform.LookAt(target_fps);	
 		
         // Behaviour runs only while the enemy is alive, the game is active, and firing is on
         // without an objective shown.

@@ -90,7 +90,8 @@ public class Missile : MonoBehaviour {
 
 				isDestroyMe = true;
 
-				audio.PlayOneShot(sound_headHit);
+				// Played from its own object, as this one is destroyed below.
+				AudioSource.PlayClipAtPoint(sound_headHit, transform.position);
 
 				rigidbody.isKinematic = true;
 

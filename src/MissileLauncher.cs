@@ -181,6 +181,9 @@ public class MissileLauncher : MonoBehaviour {
 				fireStartTimer.Stop();
 				warningTimer.Stop();
 				launchTimer.Stop();
+				Destroy(fireStartTimer.gameObject);
+				Destroy(warningTimer.gameObject);
+				Destroy(launchTimer.gameObject);
 
 				LifebarBackObject.SetActive(false);
 

@@ -23,8 +23,9 @@ public class SmoothFollow : MonoBehaviour {
     public void SetTarget(Transform target_)
     {
         target = target_;
-        // The camera jumps straight to the new target so it does not sweep across the scene.
-        transform.position = target.position;
+        // The camera jumps straight to the new target's x and z at its own height, so it does not
+        // sweep across the scene.
+        transform.position = new Vector3(target.position.x, transform.position.y, target.position.z);
     }
     // ***** all Cameras must follow the Character, thus they are called after all Character movement is finalised *****
 

@@ -69,6 +69,21 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void KillShotWhoseTargetIsGoneHandsControlBackOnTheNextEnemyHit()
+	{
+		Enemy enemy = Setup(Enemy.EnemyType.StandAndFire);
+		Bullet bullet = Shoot(enemy);
+		Host.Run(0.2f);
+		Object.Destroy(enemy.gameObject);
+		Host.Step();
+		var other = Scene.Make("Other", null, 0, 0, bullet.transform.position.z + 1);
+		other.tag = "EnemyCollider";
+		other.AddComponent<SphereCollider>();
+		Host.Run(1.2f);
+		Assert.True(GameConstants.isFireEnabled && enemy.player.playerCamera.GetComponent<Camera>().enabled);
+	}
+
+	[Fact]
 	public void KillShotAtTheLevelsEndCallsMissionSuccessAfterTwoSeconds()
 	{
 		Enemy enemy = Setup(Enemy.EnemyType.StandAndFire);
@@ -111,6 +126,14 @@ public class EnemyTests
 		Assert.True(enemy.transform.position.z > 35);
 		Host.Run(4.2f);
 		Assert.True(enemy.firing && Model(enemy).IsPlaying("Firing"));
+
+		enemy = Setup(Enemy.EnemyType.RunAndFire);
+		enemy.player.playerisfiring = true;
+		Host.Run(3.5f);
+		enemy.isHitInHead = true;
+		enemy.HitMe();
+		Host.Run(1.7f);
+		Assert.True(!enemy.firing && Model(enemy).IsPlaying("Death_Head"));
 
 		enemy = Setup(Enemy.EnemyType.RunFireRun);
 		enemy.player.playerisfiring = true;
@@ -202,6 +225,8 @@ public class EnemyTests
 			Assert.True(Model(enemy).IsPlaying("run_death"));
 			Assert.Equal(-1f, Model(enemy).transform.localScale.x);
 			Assert.Equal(headshot ? null : wounded, Model(enemy).transform.Find("RedDeer").renderer.material.mainTexture);
+			Host.Step();
+			Assert.Equal(new Vector3(0, 0, 10), Model(enemy).transform.position);
 		}
 	}
 

@@ -90,6 +90,7 @@ public class LauncherTests
 		Assert.True(missile == null);
 		Assert.Equal(1, target.hits);
 		Assert.NotNull(GameObject.Find("Explosion(Clone)"));
+		Assert.True(GameObject.Find("One shot audio").audio.isPlaying);
 		Transform view = player.playerCamera.transform;
 		Assert.NotEqual(Vector3.zero, view.localPosition);
 		Host.Run(1f);

@@ -125,6 +125,13 @@ public class MenuTests
 		Mouse(at.x, at.y, false);
 		Assert.Equal(new[] { button.gameObject }, clicked);
 		Assert.Same(button.texture1, button.GetComponent<SpriteRenderer>().sprite);
+
+		DialogButton fresh = Scene.Make("Fresh").AddComponent<DialogButton>();
+		fresh.gameObject.AddComponent<SpriteRenderer>();
+		fresh.hasTexture = true;
+		fresh.texture2 = button.texture2;
+		fresh.Selected();
+		Assert.Same(fresh.texture2, fresh.GetComponent<SpriteRenderer>().sprite);
 	}
 
 	[Fact]

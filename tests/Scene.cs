@@ -94,6 +94,7 @@ static class Scene
 	// MissileLauncher's missile prefab, inactive, and its explosion.
 	public static GameObject Missile(float z)
 	{
+		Host.AddResource("Sound/NearExplosionA", new AudioClip { length = 1 });
 		var explosion = Make("Explosion", null, 0, 50, 0);
 		explosion.AddComponent<DetonatorForce>().power = 0;
 		var missile = Make("Missile", null, 0, 0, z);

@@ -100,7 +100,7 @@ public class WorldTests
 		Assert.Equal(target.transform.position, follow.transform.position);
 		Assert.True(Vector3.Dot(follow.transform.forward, Vector3.right) > 0.99f);
 		smooth.SetTarget(Scene.Make("Other", null, -3, 2, 7).transform);
-		Assert.Equal(new Vector3(-3, 2, 7), smooth.transform.position);
+		Assert.Equal(new Vector3(-3, 10, 7), smooth.transform.position);
 	}
 
 	[Fact]

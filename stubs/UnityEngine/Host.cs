@@ -35,7 +35,7 @@ namespace UnityEngine
 		internal static void LoadLevel(string name)
 		{
 			foreach (GameObject go in objects.ToArray())
-				if (go.transform.parent == null) Kill(go);
+				if (!go.destroyed && go.transform.parent == null) Kill(go);
 			routines.Clear();
 			destroyQueue.Clear();
 			Application.loadedLevelName = name;
@@ -137,6 +137,7 @@ namespace UnityEngine
 
 		static void Kill(Object o)
 		{
+			if (o.destroyed) return;
 			var go = o as GameObject;
 			if (go != null)
 			{

@@ -82,7 +82,10 @@ namespace UnityEngine
 
 	public class Animator : Behaviour { }
 
-	public class AudioClip : Object { }
+	public class AudioClip : Object
+	{
+		public float length;
+	}
 
 	public enum AudioRolloffMode { Logarithmic, Linear }
 
@@ -96,6 +99,17 @@ namespace UnityEngine
 		public void Play() { isPlaying = true; }
 		public void PlayOneShot(AudioClip clip) { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
+
+		// A new object plays the clip there and is removed when it ends.
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+		{
+			var go = new GameObject("One shot audio");
+			go.transform.position = position;
+			AudioSource source = go.AddComponent<AudioSource>();
+			source.clip = clip;
+			source.Play();
+			Destroy(go, clip.length);
+		}
 	}
 
 	public class ParticleSystem : Component

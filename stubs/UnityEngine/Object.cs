@@ -102,9 +102,16 @@ namespace UnityEngine
 	{
 		internal List<Component> components = new List<Component>();
 		bool active = true;
-		public Transform transform { get; internal set; }
+		Transform ownTransform;
 		public string tag = "Untagged";
 		public int layer;
+
+		// A destroyed object's transform can't be read, as in Unity.
+		public Transform transform
+		{
+			get { if (destroyed) throw new NullReferenceException("The GameObject " + name + " has been destroyed."); return ownTransform; }
+			internal set { ownTransform = value; }
+		}
 
 		public GameObject(string name)
 		{
