@@ -7,8 +7,8 @@ using System.Collections;
 public class Enemy : MonoBehaviour                          // Base Parent Class for all enemies. 
 														    // It contain all basic functionalities and generic behaviors of enemy. 
 {
-    protected Component[] ar;
-    protected Component[] at;
+    protected Component[] rigidbodies;
+    protected Component[] colliders;
     public Transform target_fps;                 			// Gameobject to store player 
     public bool killByBlast = false;             			// Flag to track if enemy damaged due to missile blast
     public FPS player;                           			// One time reference of Class FPS script
@@ -35,8 +35,8 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
         Walk, Idle, Death1, Death2, Hit, firEffect
     };
     protected float au;
-    protected GameObject av;				// Timer object which would be create on firing event and would destroy after predefined time delay. 
-    protected Timer aw;						// Instance of temporary timer object
+    protected GameObject timerTemplate;				// Timer object which would be create on firing event and would destroy after predefined time delay. 
+    protected Timer temporaryTimer;						// Instance of temporary timer object
     bool wasPaused;							// Flag to track if animations were paused
     public string animationName;			// Use to set animation event
 	public GameObject enemyHealthBar;		// game object of enemy healthbar
@@ -70,18 +70,18 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
         deer = transform.GetChild(0);
 
         // A scene object tagged Timer is required as the template for CreateTimer.
-        av = GameObject.FindGameObjectWithTag("Timer");
+        timerTemplate = GameObject.FindGameObjectWithTag("Timer");
         weapon = GameObject.Find(GameConstants.SelectedWeaponName + "");
         // The selected weapon object must exist and carry FPS, or player stays null and Update
         // fails.
         player = GameObject.Find(GameConstants.SelectedWeaponName + "").GetComponent<FPS>();
-        ar = transform.GetComponentsInChildren<Rigidbody>();
-        at = transform.GetComponentsInChildren<SphereCollider>();
+        rigidbodies = transform.GetComponentsInChildren<Rigidbody>();
+        colliders = transform.GetComponentsInChildren<SphereCollider>();
 		
-        for (int i = 0; i < ar.Length; i++)
+        for (int i = 0; i < rigidbodies.Length; i++)
         {
             // Rigidbodies start kinematic so ragdoll parts do not fall before death.
-            ar[i].rigidbody.isKinematic = true;
+            rigidbodies[i].rigidbody.isKinematic = true;
         }
 
         // The enum name is used as the starting clip name, so the clip names must match the enum
@@ -119,15 +119,13 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
             PlayerPrefs.Save();
             player.SetTotalKills(GameConstants.totalKills);
 			
-            int comps = ar.Length;
-
             // Running or jumping deer play a death while running, flipped on x to face the other
             // way.
             if (animationName == "Run Loop" || animationName == "Jump")
             {
 				GameConstants.isSlowMotionBullet = false;
                 transform.GetChild(0).animation.Stop();
-                transform.GetChild(0).localScale = new Vector3(-transform.GetChild(0).transform.localScale.x, transform.GetChild(0).transform.localScale.y, transform.GetChild(0).transform.localScale.z);
+                transform.GetChild(0).localScale = new Vector3(-transform.GetChild(0).localScale.x, transform.GetChild(0).localScale.y, transform.GetChild(0).localScale.z);
                 transform.GetChild(0).animation.Play("run_death");
                 animationName = "run_death";
                 deadEnemyPos = transform.GetChild(0).position;
@@ -158,7 +156,7 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
 					// The death position is saved so Update can keep the model from drifting while
 					// it dies.
 					deadEnemyPos = transform.GetChild(0).position;
-					transform.gameObject.transform.Find("enemyhealth").gameObject.SetActive(false);
+					transform.Find("enemyhealth").gameObject.SetActive(false);
 					transform.GetChild(0).animation["Death_Head"].speed = 1;
 					transform.GetChild(0).animation.Play("Death_Head");
 					animationName = "Death_Head";
@@ -174,7 +172,7 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
 					// Helicopters and boats explode rather than playing a death animation.
 					if (enemyType != EnemyType.Helicopter && enemyType != EnemyType.Boat)
 					{
-						transform.gameObject.transform.Find("enemyhealth").gameObject.SetActive(false);
+						transform.Find("enemyhealth").gameObject.SetActive(false);
 						transform.GetChild(0).animation["Death_Simple"].speed = 1;
 						transform.GetChild(0).animation.Play("Death_Simple");
 						animationName = "Death_Simple";
@@ -184,7 +182,7 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
 					}
 					else if (enemyType == EnemyType.Boat)
 					{
-						transform.gameObject.transform.Find("enemyhealth").gameObject.SetActive(false);
+						transform.Find("enemyhealth").gameObject.SetActive(false);
 						if (transform.GetComponent<hoMove>() != null)
 							transform.GetComponent<hoMove>().enabled = false;
 						Blast_Prefeb.SetActive(true);
@@ -195,7 +193,7 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
 					else if (enemyType == EnemyType.Helicopter)
 					{
 						// The helicopter hides lifebackbar where other enemies hide enemyhealth.
-						transform.gameObject.transform.Find("lifebackbar").gameObject.SetActive(false);
+						transform.Find("lifebackbar").gameObject.SetActive(false);
 						transform.GetComponent<hoMove>().enabled = false;
 						transform.GetComponent<MissileLauncher>().enabled = false;
 						Blast_Prefeb.SetActive(true);
@@ -208,7 +206,7 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
 				else if (killByBlast)
 				{
 					deadEnemyPos = transform.GetChild(0).position;
-					transform.gameObject.transform.Find("enemyhealth").gameObject.SetActive(false);
+					transform.Find("enemyhealth").gameObject.SetActive(false);
 					// Blast deaths play the head death clip at 1.5 times speed and are removed
 					// after 1 second.
 					transform.GetChild(0).animation["Death_Head"].speed = 1.5f;
@@ -249,7 +247,7 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
     {
 		// This enemy's own health bar faces the player.
 		if (transform.Find("enemyhealth") != null)	
-        transform.Find("enemyhealth").transform.LookAt(target_fps);	
+        transform.Find("enemyhealth").LookAt(target_fps);	
 		
         // Behaviour runs only while the enemy is alive, the game is active, and firing is on
         // without an objective shown.
@@ -436,8 +434,7 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
         if (isBulletHit)
         {
 
-            var anim = transform.GetChild(0).gameObject; 
-            anim.transform.position = new Vector3(deadEnemyPos.x, deadEnemyPos.y, deadEnemyPos.z);
+            transform.GetChild(0).position = deadEnemyPos;
 			
         }
     }
@@ -490,7 +487,7 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
     private Timer CreateTimer(int delay_)
     {
         // A copy of the Timer template is made, so each call produces an independent timer.
-        GameObject newDelayObj = (GameObject)Instantiate(av, Vector3.zero, Quaternion.identity);
+        GameObject newDelayObj = (GameObject)Instantiate(timerTemplate, Vector3.zero, Quaternion.identity);
         Timer timer_ = (Timer)newDelayObj.GetComponent("Timer");
         timer_.SetTimeDuration(delay_);
         return timer_;
