@@ -73,9 +73,7 @@ public class Bullet : MonoBehaviour {
 				{
 					// Truncating to int means any hit under 2 units counts as distance 0 or 1 and
 					// triggers the collision.
-					int temp = (int)hit.distance;
-					
-					if(temp <=1 && isDestroyMe ==false)
+					if((int)hit.distance <=1 && isDestroyMe ==false)
 					{
 						CollisionDetected();
 					}
@@ -96,7 +94,7 @@ public class Bullet : MonoBehaviour {
 	public void setTargetObject(GameObject obj)
 	{
 		targetEnemy = obj;		
-		player=GameObject.Find(GameConstants.SelectedWeaponName).gameObject.GetComponent<FPS>();
+		player=GameObject.Find(GameConstants.SelectedWeaponName).GetComponent<FPS>();
 		Playercam = player.playerCamera.transform.GetComponent<Camera>();		
 
 	}
@@ -147,7 +145,7 @@ public class Bullet : MonoBehaviour {
 			// times slower.
 			Destroy(dummyParticle,9);
 			
-			headHit=GameObject.Find("HeadshotText").gameObject;
+			headHit=GameObject.Find("HeadshotText");
 			
 		    // The headshot text is faded out instantly, raised 2 units over 3 seconds, and the
 		    // second fade brings it back to full alpha.

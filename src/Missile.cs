@@ -11,7 +11,7 @@ public class Missile : MonoBehaviour {
 	private GameObject targetEnemy;
 	private bool isDestroyMe;
 	private AudioSource audio_fire;
-	private AudioClip sound_headHit;
+	private AudioClip sound_explosion;
 	private FPS player;
 
 	public GameObject prefab_detonator;
@@ -22,10 +22,10 @@ public class Missile : MonoBehaviour {
 
 		// The second child must carry a Camera.
 		cam = transform.GetChild(1).GetComponent<Camera>();
-		sound_headHit = (AudioClip)Resources.Load("Sound/NearExplosionA", typeof(AudioClip));
+		sound_explosion = (AudioClip)Resources.Load("Sound/NearExplosionA", typeof(AudioClip));
 		
 		audio_fire =  gameObject.AddComponent<AudioSource>();
-		audio_fire.clip = sound_headHit;
+		audio_fire.clip = sound_explosion;
 		audio_fire.playOnAwake = false;
 		audio_fire.Stop();
 		audio_fire.loop = false;
@@ -91,7 +91,7 @@ public class Missile : MonoBehaviour {
 				isDestroyMe = true;
 
 				// Played from its own object, as this one is destroyed below.
-				AudioSource.PlayClipAtPoint(sound_headHit, transform.position);
+				AudioSource.PlayClipAtPoint(sound_explosion, transform.position);
 
 				rigidbody.isKinematic = true;
 

@@ -170,7 +170,7 @@ public class MissileLauncher : MonoBehaviour {
 				
 				
 				//explosion
-				GameObject obj = (GameObject)Instantiate(ExplosionPrefab.gameObject,base.transform.position, Quaternion.identity);
+				GameObject obj = (GameObject)Instantiate(ExplosionPrefab.gameObject,transform.position, Quaternion.identity);
 				obj.SetActive(true);
 				obj.GetComponent<DetonatorForce>().power = 1000f;
 				obj.GetComponent<DetonatorForce>().radius = 5f;

@@ -40,7 +40,7 @@ public class Person : MonoBehaviour
 	private GameObject person2;							
 	
 
-	bool isHitp = false;
+	bool isHit = false;
 
 	// Use this for initialization
 	void Start ()
@@ -78,7 +78,7 @@ public class Person : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
 		// Once hit, the body stops following its path, so only physics moves it.
-		if (!isHitp)
+		if (!isHit)
 		{
             if (personType == Type.walk)
             {
@@ -127,7 +127,7 @@ public class Person : MonoBehaviour
 	public void HitMe ()
 	{
 		GameConstants.isWrongKilled = true;
-		isHitp = true;
+		isHit = true;
 		if (personType==Type.idle||personType==Type.walk||personType==Type.run)
 			animator.enabled = false;
 		for (int i = 0; i < components.Length; i++) {
