@@ -119,6 +119,9 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
             PlayerPrefs.Save();
             player.SetTotalKills(GameConstants.totalKills);
 			
+            // The death position is saved so Update can keep the model from drifting while it dies.
+            deadEnemyPos = transform.GetChild(0).position;
+
             // Running or jumping deer play a death while running, flipped on x to face the other
             // way.
             if (animationName == "Run Loop" || animationName == "Jump")
@@ -128,7 +131,6 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
                 transform.GetChild(0).localScale = new Vector3(-transform.GetChild(0).localScale.x, transform.GetChild(0).localScale.y, transform.GetChild(0).localScale.z);
                 transform.GetChild(0).animation.Play("run_death");
                 animationName = "run_death";
-                deadEnemyPos = transform.GetChild(0).position;
                 Debug.Log("Animation Name1" + transform.GetChild(0).animation.clip.name);
                 isBulletHit = true;
                 // The wounded texture is applied only when the hit was not a headshot.
@@ -145,7 +147,6 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
             {
 				GameConstants.isSlowMotionBullet = false;
 				isBulletHit = true;
-				deadEnemyPos = transform.GetChild(0).position;
 				// Head or body flags must be set before this call; with none set, only the kill
 				// is counted and the model held where it is.
 				if (isHitInHead)
@@ -153,9 +154,6 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
 					// Stand enemies have no hoMove, so it is not stopped for them.
 					if (enemyType != EnemyType.Stand)
 						transform.GetComponent<hoMove>().Stop();
-					// The death position is saved so Update can keep the model from drifting while
-					// it dies.
-					deadEnemyPos = transform.GetChild(0).position;
 					transform.Find("enemyhealth").gameObject.SetActive(false);
 					transform.GetChild(0).animation["Death_Head"].speed = 1;
 					transform.GetChild(0).animation.Play("Death_Head");
@@ -168,7 +166,6 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
 				{
 					if (enemyType != EnemyType.Stand && transform.GetComponent<hoMove>() != null)
 						transform.GetComponent<hoMove>().Stop();
-					deadEnemyPos = transform.GetChild(0).position;
 					// Helicopters and boats explode rather than playing a death animation.
 					if (enemyType != EnemyType.Helicopter && enemyType != EnemyType.Boat)
 					{
@@ -205,7 +202,6 @@ public class Enemy : MonoBehaviour                          // Base Parent Class
 				}
 				else if (killByBlast)
 				{
-					deadEnemyPos = transform.GetChild(0).position;
 					transform.Find("enemyhealth").gameObject.SetActive(false);
 					// Blast deaths play the head death clip at 1.5 times speed and are removed
 					// after 1 second.
